@@ -1,0 +1,10 @@
+using Telerik.OpenAccess;
+using System.Linq;
+
+namespace DbAccess
+{
+	public interface IDbContextUnitOfWork: IUnitOfWork
+	{
+		IQueryable<PreferredZipPassword> PreferredZipPasswords { get ; }
+	}
+}

@@ -1,0 +1,14 @@
+using ElreBex.Shared.Security;
+
+namespace EncryptDbInstaller
+{
+	public class PasswordContainer
+	{
+		public string Password { get; set; }
+
+		public PasswordContainer(ShaHashing shaHashing, string license)
+		{
+			Password = shaHashing.Hash(license);
+		}
+	}
+}
