@@ -58,7 +58,7 @@ namespace EncryptDbInstaller
         /// </summary>
         /// <param name="path"></param>
         /// <returns></returns>
-        public static bool IsZipFile(String path)
+        public static bool IsZipFile(this String path)
         {
             try
             {
@@ -125,7 +125,7 @@ namespace EncryptDbInstaller
         /// <summary>
         /// Testet das Zip, ob das angegebene Passwort die Zip-Datei öffnet
         /// </summary>
-        public static bool IsCorrectPassword(String fileName, string password)
+        public static bool IsCorrectPassword(this String fileName, string password)
         {
             try
             {
