@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -64,6 +65,21 @@ namespace EncryptDbInstaller.Tests
 
             Assert.True(view.Succeeded, Convert.ToString(view.Failure));
             Assert.Equal("a@example.com", DatabaseFactoryRemote.Instance.PreferredZipPasswords.Single().Email);
+        }
+
+        [Fact]
+        public void ConnectionTest_WithUnknownPassword_ShowsTheLoginFailure()
+        {
+            var view = new TestView
+            {
+                DatabaseServername = Db.Address, Databasename = Db.NewDatabase(), UseSqlLogin = true,
+                SqlUsername = Db.Login, SqlPassword = "wrong", License = Db.License
+            };
+
+            new CentralDatabasePresenter(view).TestConnection(false);
+
+            Assert.False(view.Succeeded);
+            Assert.Equal(18456, Assert.IsType<SqlException>(view.Failure).Number);
         }
 
         [Fact]

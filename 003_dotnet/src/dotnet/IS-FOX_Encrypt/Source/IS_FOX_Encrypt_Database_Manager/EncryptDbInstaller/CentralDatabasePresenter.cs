@@ -56,7 +56,7 @@ namespace EncryptDbInstaller
         void bw_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             _view.ClosePleaseWait();
-            var result = e.Result as SynchronizePasswortResult;
+            var result = e.Error != null ? new SynchronizePasswortResult { Exception = e.Error } : e.Result as SynchronizePasswortResult;
             if (result.Success)
             {
                 if (!_onCloseButton)
