@@ -108,14 +108,20 @@ namespace Telerik.OpenAccess
             var map = MapOf(typeof(T));
             var id = map.IdentityIndex;
             var result = new List<T>();
+            var tracked = new Dictionary<object, Entry>();
+            foreach (var entry in _entries.Where(e => e.Map == map && e.Stored != null && e.Stored[id] != null))
+            {
+                tracked[entry.Stored[id]] = entry;
+            }
             foreach (var row in Select(map))
             {
-                var entry = _entries.FirstOrDefault(e => e.Map == map && e.Stored != null && Equals(e.Stored[id], row[id]));
-                if (entry == null)
+                Entry entry;
+                if (!tracked.TryGetValue(row[id], out entry))
                 {
                     entry = new Entry { Entity = Activator.CreateInstance(typeof(T)), Map = map, Stored = row };
                     Write(entry.Entity, map, row, null);
                     _entries.Add(entry);
+                    tracked[row[id]] = entry;
                 }
                 if (!entry.Deleted)
                 {

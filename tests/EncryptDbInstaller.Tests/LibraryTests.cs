@@ -91,19 +91,31 @@ namespace EncryptDbInstaller.Tests
         }
 
         [Fact]
-        public void Data_ConversionSerialisationGuidAndComLinq()
+        public void Data_Conversion()
         {
             Assert.Equal("YWJj", "abc".StringToBase64());
             Assert.Equal("abc", "YWJj".Base64ToString());
             Assert.Equal("abc", "abc".StringToByteArray().ByteArrayToString());
+        }
 
+        [Fact]
+        public void Data_XmlSerialisation()
+        {
             var settings = new Settings { Instance = "srv", WindowsAuth = true }.SerializeObject().DeserializeObject<Settings>();
             Assert.Equal("srv", settings.Instance);
             Assert.True(settings.WindowsAuth);
+        }
 
+        [Fact]
+        public void Data_GuidCheck()
+        {
             Assert.True(Guid.NewGuid().ToString().IsGuid());
             Assert.False("no guid".IsGuid());
+        }
 
+        [Fact]
+        public void Data_ComLinqSkipsItemsOfAnotherType()
+        {
             Assert.Equal(new[] { "a", "b" }, new object[] { "a", 1, "b" }.ComLinq<string, object[]>().ToArray());
         }
     }
