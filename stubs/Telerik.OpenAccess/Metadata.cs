@@ -77,6 +77,12 @@ namespace Telerik.OpenAccess.Metadata.Fluent
         internal Type EntityType { get; set; }
         internal string TableName { get; set; }
 
+        /// <summary>The mapped columns in T-SQL brackets, in the order of Properties.</summary>
+        internal string[] Columns
+        {
+            get { return Properties.ConvertAll(p => "[" + p.ColumnName + "]").ToArray(); }
+        }
+
         internal int IdentityIndex
         {
             get { return Properties.FindIndex(p => p.Identity); }

@@ -172,7 +172,7 @@ namespace Telerik.OpenAccess
                 var map = entry.Map;
                 var id = map.IdentityIndex;
                 var values = Read(entry.Entity, map);
-                var columns = map.Properties.Select(p => "[" + p.ColumnName + "]").ToList();
+                var columns = map.Columns;
                 var where = " WHERE " + columns[id] + " = " + (entry.Stored == null ? null : Literal(entry.Stored[id]));
                 if (entry.Deleted)
                 {
@@ -288,7 +288,7 @@ namespace Telerik.OpenAccess
         private List<object[]> Select(MappingConfiguration map)
         {
             var rows = new List<object[]>();
-            var sql = "SELECT " + string.Join(", ", map.Properties.Select(p => "[" + p.ColumnName + "]")) +
+            var sql = "SELECT " + string.Join(", ", map.Columns) +
                       " FROM [" + map.TableName + "]";
             using (var command = Command(sql))
             using (var reader = command.ExecuteReader())
