@@ -90,7 +90,7 @@ namespace EncryptDbInstaller.Tests
         }
     }
 
-    /// <summary>The presenter's view; ShowPleaseWait pumps messages until ClosePleaseWait, as the modal PleaseWait does.</summary>
+    /// <summary>The presenter's view; ShowPleaseWait pumps messages and raises Idle until ClosePleaseWait, as the modal PleaseWait does.</summary>
     internal class TestView : ICentralDatabaseView
     {
         private bool _waiting;
@@ -112,6 +112,7 @@ namespace EncryptDbInstaller.Tests
             var until = DateTime.Now.AddSeconds(30);
             while (_waiting && DateTime.Now < until)
             {
+                Application.RaiseIdle(EventArgs.Empty);
                 Application.DoEvents();
                 Thread.Sleep(10);
             }

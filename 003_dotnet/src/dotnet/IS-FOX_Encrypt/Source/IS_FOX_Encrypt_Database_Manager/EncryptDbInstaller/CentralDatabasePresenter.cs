@@ -36,7 +36,10 @@ namespace EncryptDbInstaller
                 bw.DoWork += new System.ComponentModel.DoWorkEventHandler(bw_DoWork);
                 bw.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(bw_RunWorkerCompleted);
                 SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                bw.RunWorkerAsync();
+                // Start the worker once the modal wait box runs, so that its questions open above it (Mono disables all earlier forms).
+                EventHandler start = null;
+                start = (sender, e) => { Application.Idle -= start; bw.RunWorkerAsync(); };
+                Application.Idle += start;
                 _view.ShowPleaseWait();
             }
         }
