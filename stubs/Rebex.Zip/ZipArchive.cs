@@ -90,11 +90,10 @@ namespace Rebex.IO.Compression
         internal void OnPasswordRequired(BadPasswordException wrongPassword)
         {
             var handler = PasswordRequired;
-            if (handler == null)
+            if (handler != null)
             {
-                throw wrongPassword;
+                handler(this, new ZipPasswordRequiredEventArgs());
             }
-            handler(this, new ZipPasswordRequiredEventArgs());
             throw wrongPassword;
         }
 

@@ -245,17 +245,16 @@ namespace SqlServerStandIn
                 EnvChange(w, 1, database, "master");
                 EnvChange(w, 7, Collation, new byte[0]);
                 EnvChange(w, 4, newSize.ToString(), oldSize.ToString());
-                var ack = new MemoryStream();
-                using (var a = new BinaryWriter(ack))
+                var ack = Token(a =>
                 {
                     a.Write((byte)1);                                 // interface: SQL_TSQL
                     a.Write(new byte[] { 0x74, 0x00, 0x00, 0x04 });   // TDS 7.4
                     BVarChar(a, "SQL Server stand-in");
                     a.Write(Version);
-                }
+                });
                 w.Write((byte)0xAD);
-                w.Write((ushort)ack.ToArray().Length);
-                w.Write(ack.ToArray());
+                w.Write((ushort)ack.Length);
+                w.Write(ack);
                 Done(w, 0, 0);
             }));
             packetSize = newSize;
@@ -435,8 +434,7 @@ namespace SqlServerStandIn
 
         static void Error(BinaryWriter w, int number, byte severity, string message, int line = 1)
         {
-            var body = new MemoryStream();
-            using (var b = new BinaryWriter(body))
+            var bytes = Token(b =>
             {
                 b.Write(number);
                 b.Write((byte)1);   // state
@@ -446,8 +444,7 @@ namespace SqlServerStandIn
                 BVarChar(b, ServerName);
                 BVarChar(b, "");
                 b.Write(line);      // line number (0 at login: the client reads it before it knows the TDS version)
-            }
-            var bytes = body.ToArray();
+            });
             w.Write((byte)0xAA);
             w.Write((ushort)bytes.Length);
             w.Write(bytes);

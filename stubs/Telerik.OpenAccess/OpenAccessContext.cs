@@ -262,11 +262,7 @@ namespace Telerik.OpenAccess
             }
             try
             {
-                if (_inTransaction)
-                {
-                    _inTransaction = false;
-                    Execute("ROLLBACK TRANSACTION");
-                }
+                ClearChanges();
             }
             finally
             {

@@ -1,7 +1,6 @@
 // Stand-in for Telerik OpenAccess: the runtime types that the enhanced PreferredZipPassword names.
 // The stand-in's context sets no StateManager, so the entity's accessors work on its fields.
 using System;
-using System.Collections.Generic;
 using System.Reflection;
 using Telerik.OpenAccess.SPI;
 using Telerik.OpenAccess.SPI.dataobjects;
@@ -53,38 +52,22 @@ namespace Telerik.OpenAccess.SPI.dataobjects
 
 namespace Telerik.OpenAccess.RT
 {
-    /// <summary>Records the classes that register themselves.</summary>
+    /// <summary>Takes the registrations of enhanced classes; the stand-in's context maps through the fluent metadata source instead.</summary>
     public static class PersistentClassesRegistry
     {
-        internal static readonly Dictionary<Type, RegistryFieldInfo[]> Types = new Dictionary<Type, RegistryFieldInfo[]>();
-        internal static readonly List<Type> AssemblyTypes = new List<Type>();
-
         public class RegistryFieldInfo
         {
             public RegistryFieldInfo(FieldInfo field, bool isIdentity, bool notIdentity, bool flag, string propertyName)
             {
-                Field = field;
-                PropertyName = propertyName;
             }
-
-            internal FieldInfo Field { get; private set; }
-            internal string PropertyName { get; private set; }
         }
 
         public static void RegisterType(Type type, Type identityType, RegistryFieldInfo[] fields, Type metadataType, Func<PersistenceCapable> createInstance)
         {
-            lock (Types)
-            {
-                Types[type] = fields;
-            }
         }
 
         public static void RegisterAssembly(Type[] types)
         {
-            lock (Types)
-            {
-                AssemblyTypes.AddRange(types);
-            }
         }
     }
 }
