@@ -107,7 +107,8 @@ namespace EncryptDbInstaller
                             MessageBox.Show("User has no rights to read/write to database. Please check if the user is 'db_owner'", "IS-FOX Encrypt", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             e.Result = new SynchronizePasswortResult()
                             {
-                                Success = false
+                                Success = false,
+                                ExceptionHandled = true
                             };
                             return;
                         }
