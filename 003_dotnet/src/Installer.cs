@@ -10,7 +10,7 @@ namespace EncryptDbInstaller
 
 		private PleaseWait pleaseWait;
 
-		private EnterPassword EnterPassword; 
+		private EnterPassword enterPassword;
 
 		private const string demoLicense = "lgKkEVlqMuq1V84BHgAaGRKviZEybht5DUMDN7loZ9Glk4U1RYKuqaF3UKDMpcTl+0yn+dxIZFj+uQUrO16zcEh5NhkF1vgPpT7tbIEGlHZyJSKF5Kcyle11uRXx8xW8zQWGAfdgnkhJ7pVxSCE/WWOCi6Sdg7qO4R1npK62mxnNZyaGOdjosWl8jZ6GzRk0DDrAG13V9gAA1nQdXcJRByFyEWioc97xOseYrxqdGbZQzxvCuzn2DNpCH6hmIh0adA8F752UZCJo4U6FZrqeX/V4mKrVWG/A4sbq7/v4CdhqZV99l5THiBXBZZLctJmCbkk49Osk64r400EzJvm0UKudYp2TxIXx8bWS4qzAsBjZx9eB2VqE1z58W3gVut/iiPT4jrwLw6Z3gfWf";
 
@@ -144,7 +144,7 @@ namespace EncryptDbInstaller
 			tbSqlUsername.Enabled = true;
 		}
 		
-		private void btnExport_Click(object sender, EventArgs ex)
+		private void btnExport_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -152,14 +152,14 @@ namespace EncryptDbInstaller
 					new ImportExportHandler(
 						new PreferredPasswordRepository(DbAccess.DatabaseFactoryRemote.Instance, new AesEncryptionClass(),
 							new PasswordContainer(new ElreBex.Shared.Security.ShaHashing(), License), DeletePaswordsBeforeImport, OverwriteExistingPasswords));
-				EnterPassword = new EnterPassword(true);
-				if (exportDatabaseDialog.ShowDialog() == DialogResult.OK && EnterPassword.ShowDialog() == DialogResult.OK)
+				enterPassword = new EnterPassword(true);
+				if (exportDatabaseDialog.ShowDialog() == DialogResult.OK && enterPassword.ShowDialog() == DialogResult.OK)
 				{
 					if (!Directory.Exists(Path.GetDirectoryName(exportDatabaseDialog.FileName)))
 					{
 						Directory.CreateDirectory(Path.GetDirectoryName(exportDatabaseDialog.FileName));
 					}
-					if (importExportHandler.ExportDatabase(exportDatabaseDialog.FileName, EnterPassword.Password))
+					if (importExportHandler.ExportDatabase(exportDatabaseDialog.FileName, enterPassword.Password))
 					{
 						MessageBox.Show("The database has been exported successfully.", "IS-FOX Encrypt Database Installer",
 							MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -189,7 +189,7 @@ namespace EncryptDbInstaller
 					MessageBoxIcon.Exclamation);
 		}
 
-		private void btnImport_Click(object sender, EventArgs exc)
+		private void btnImport_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -197,10 +197,10 @@ namespace EncryptDbInstaller
 					new ImportExportHandler(
 						new PreferredPasswordRepository(DbAccess.DatabaseFactoryRemote.Instance, new AesEncryptionClass(),
 							new PasswordContainer(new ElreBex.Shared.Security.ShaHashing(), License), DeletePaswordsBeforeImport, OverwriteExistingPasswords));
-				EnterPassword = new EnterPassword(false);
-				if (importDatabaseDialog.ShowDialog() == DialogResult.OK && EnterPassword.ShowDialog() == DialogResult.OK)
+				enterPassword = new EnterPassword(false);
+				if (importDatabaseDialog.ShowDialog() == DialogResult.OK && enterPassword.ShowDialog() == DialogResult.OK)
 				{
-					if (importExportHandler.IsPasswordEmpty(EnterPassword.Password))
+					if (importExportHandler.IsPasswordEmpty(enterPassword.Password))
 					{
 						return;
 					}
@@ -209,7 +209,7 @@ namespace EncryptDbInstaller
 						NoValidEncryptDbDialog();
 						return;
 					}
-					if (!importDatabaseDialog.FileName.IsCorrectPassword(EnterPassword.Password))
+					if (!importDatabaseDialog.FileName.IsCorrectPassword(enterPassword.Password))
 					{
 						PasswordDoesNotMatchDialog();
 						return;
@@ -219,7 +219,7 @@ namespace EncryptDbInstaller
 						NoValidEncryptDbDialog();
 						return;
 					}
-					if (importExportHandler.ImportDatabase(importDatabaseDialog.FileName, EnterPassword.Password))
+					if (importExportHandler.ImportDatabase(importDatabaseDialog.FileName, enterPassword.Password))
 					{
 						MessageBox.Show("The database has been imported successfully.");
 					}
