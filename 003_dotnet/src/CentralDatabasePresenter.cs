@@ -91,8 +91,7 @@ namespace EncryptDbInstaller
                     var preferredPasswordRepository = new PreferredPasswordRepository(ctx, new AesEncryptionClass(), new PasswordContainer(new ShaHashing(), _view.License), _view.DeletePaswordsBeforeImport, _view.OverwriteExistingPasswords);
 
                     // Test access rights:
-                    var list = preferredPasswordRepository.GetAllEncrypted();                   
-                    int count = list.Count;               
+                    preferredPasswordRepository.GetAllEncrypted();
 
                     // Test if user has "db_owner" rights:
                     try
@@ -115,7 +114,7 @@ namespace EncryptDbInstaller
                     }
                     catch (Exception ex)
                     {
-                        System.Windows.Forms.MessageBox.Show("User has no rights to read/write to database. Please check if the user is 'db_owner'", "IS-FOX Encrypt", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        MessageBox.Show("User has no rights to read/write to database. Please check if the user is 'db_owner'", "IS-FOX Encrypt", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         e.Result = new SynchronizePasswortResult()
                         {
                             Success = false,
@@ -125,21 +124,19 @@ namespace EncryptDbInstaller
                     }                    
                 }
 
-                var syncronizePasswortResult = new SynchronizePasswortResult
+                e.Result = new SynchronizePasswortResult
                 {
                     Success = true
                 };
-                e.Result = syncronizePasswortResult;
                 
             }
             catch (PasswordDecryptException ex)
             {
-                var syncronizePasswortResult = new SynchronizePasswortResult
+                e.Result = new SynchronizePasswortResult
                 {
                     Success = false,
                     Exception = ex
                 };
-                e.Result = syncronizePasswortResult;
             }
             catch (Exception ex)
             {
@@ -207,16 +204,15 @@ namespace EncryptDbInstaller
 
                 if (!handledTableDescriptionException)
                 {
-                    var syncronizePasswortResult = new SynchronizePasswortResult()
+                    e.Result = new SynchronizePasswortResult()
                     {
                         Success = false,
                         Exception = ex
                     };
-                    e.Result = syncronizePasswortResult;
                 }
                 else
                 {
-                    System.Windows.Forms.MessageBox.Show("All Errors handled. Please run the test again.", "IS-FOX Encrypt",
+                    MessageBox.Show("All Errors handled. Please run the test again.", "IS-FOX Encrypt",
                         MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     e.Result = new SynchronizePasswortResult()
                     {
