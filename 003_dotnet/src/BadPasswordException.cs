@@ -3,8 +3,6 @@ using System.Runtime.Serialization;
 
 namespace EncryptDbInstaller
 {
-    using System;
-
     [Serializable]
     internal class BadPasswordException : Exception
     {
