@@ -31,7 +31,7 @@ namespace EncryptDbInstaller
 			this.btnCancel.TabIndex = 6;
 			this.btnCancel.Text = "Cancel";
 			this.btnCancel.UseVisualStyleBackColor = true;
-			this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click_1);
+			this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
 			// 
 			// pictureBox1
 			// 

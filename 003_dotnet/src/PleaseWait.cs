@@ -43,7 +43,7 @@ namespace EncryptDbInstaller
 
 		#region control event handler
 
-		private void btnCancel_Click_1(object sender, EventArgs e)
+		private void btnCancel_Click(object sender, EventArgs e)
 		{
 			DialogResult = DialogResult.Abort;
 			Close();
