@@ -11,7 +11,7 @@ namespace ElreBex.Shared.Data
         /// <param name="str">The string to convert</param>
         public static byte[] StringToByteArray(this string str)
         {
-            var encoding = new ASCIIEncoding();
+            var encoding = new UTF8Encoding();
             return encoding.GetBytes(str);
         }
 
@@ -21,7 +21,7 @@ namespace ElreBex.Shared.Data
         /// <param name="bytes">The byte array to convert</param>
         public static string ByteArrayToString(this byte[] bytes)
         {
-            return Encoding.ASCII.GetString(bytes);
+            return Encoding.UTF8.GetString(bytes);
         }
 
 
@@ -31,7 +31,7 @@ namespace ElreBex.Shared.Data
         /// <param name="toEncode">The string to convert</param>
         public static string StringToBase64(this string toEncode)
         {
-            var encodedBytes = Encoding.ASCII.GetBytes(toEncode);
+            var encodedBytes = Encoding.UTF8.GetBytes(toEncode);
             var base64String = Convert.ToBase64String(encodedBytes);
             return base64String;
         }
@@ -43,7 +43,7 @@ namespace ElreBex.Shared.Data
         public static string Base64ToString(this string toDecode)
         {
             var decodedBytes = Convert.FromBase64String(toDecode);
-            var stringValue = Encoding.ASCII.GetString(decodedBytes);
+            var stringValue = Encoding.UTF8.GetString(decodedBytes);
             return stringValue;
         }
     }

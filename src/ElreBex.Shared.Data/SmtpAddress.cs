@@ -54,7 +54,7 @@ namespace ElreBex.Shared.Data
 
         public string GetDomain()
         {
-            return _mailAddress.Split(new[] { '@' })[1];
+            return _mailAddress.Split(new[] { '@' }).ElementAtOrDefault(1);
         }
 
         public override bool Equals(object obj)
@@ -75,6 +75,11 @@ namespace ElreBex.Shared.Data
             }
 
             return obj is string && StringExtensions.EqualsIgnoreCase(obj as string, _mailAddress);
+        }
+
+        public override int GetHashCode()
+        {
+            return StringComparer.OrdinalIgnoreCase.GetHashCode(_mailAddress.Trim());
         }
 
         public bool EqualsDomain(string domain)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using ElreBex.Shared.Data;
@@ -64,6 +65,8 @@ namespace EncryptDbInstaller.Tests
             Assert.True(address.EqualsDomains("other.de;example.com", ';'));
             Assert.False(SmtpAddress.IsSmtpAddress("anna@"));
             Assert.Throws<ArgumentException>(() => new SmtpAddress("no address"));
+            Assert.Contains(new SmtpAddress("anna.maier@example.COM"), new HashSet<SmtpAddress> { address });
+            Assert.False(new SmtpAddress("anna", false).EqualsDomain("example.com"));
         }
 
         [Fact]
@@ -96,6 +99,8 @@ namespace EncryptDbInstaller.Tests
             Assert.Equal("YWJj", "abc".StringToBase64());
             Assert.Equal("abc", "YWJj".Base64ToString());
             Assert.Equal("abc", "abc".StringToByteArray().ByteArrayToString());
+            Assert.Equal("Grüße", "Grüße".StringToBase64().Base64ToString());
+            Assert.Equal("Grüße", "Grüße".StringToByteArray().ByteArrayToString());
         }
 
         [Fact]
@@ -117,6 +122,9 @@ namespace EncryptDbInstaller.Tests
         public void Data_ComLinqSkipsItemsOfAnotherType()
         {
             Assert.Equal(new[] { "a", "b" }, new object[] { "a", 1, "b" }.ComLinq<string, object[]>().ToArray());
+            var enumerator = new object[] { "a" }.ComLinq<string, object[]>().GetEnumerator();
+            enumerator.Dispose();
+            Assert.Throws<ObjectDisposedException>(() => enumerator.Reset());
         }
     }
 }

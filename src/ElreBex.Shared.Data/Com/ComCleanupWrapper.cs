@@ -26,7 +26,7 @@ namespace ElreBex.Shared.Data.Com
 
     internal sealed class ComCleanupEnumerator<T, R> : IEnumerator<T> where T : class where R : class
     {
-        private readonly IEnumerator _source;
+        private IEnumerator _source;
         private IEnumerable _collection;
 
         public ComCleanupEnumerator(IEnumerator source, IEnumerable collection)
@@ -60,12 +60,13 @@ namespace ElreBex.Shared.Data.Com
                 var tmp = _source.Current as T;
                 if (tmp == null)
                 {
+                    _source.Current.ReleaseComObject();
                     return MoveNext();
                 }
 
                 Current = tmp;
             }
-            return true;
+            return _source != null;
         }
 
         public void Reset()
@@ -89,6 +90,7 @@ namespace ElreBex.Shared.Data.Com
             {
                 ((IDisposable)_source).Dispose();
             }
+            _source = null;
             if (Current != null)
             {
                 Current.ReleaseComObject();
