@@ -110,6 +110,7 @@ namespace EncryptDbInstaller
             {
                 NLogger.LogError("Fehler beim Speichern: " + ex.ToString());
                 _dbAccess.ClearChanges();
+                throw;
             }
         }
 

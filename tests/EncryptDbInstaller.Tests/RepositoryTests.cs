@@ -65,6 +65,15 @@ namespace EncryptDbInstaller.Tests
                 repository.Delete("BOB@example.com");
             }
             Assert.Equal(new[] { "anna@example.com=three" }, Entries(db));
+
+            using (var ctx = Db.Context(db))
+            {
+                var repository = Db.Repository(ctx);
+                repository.Save("bob@example.com", "two", false);
+                repository.GetAllEncrypted().Single(p => p.Email == "anna@example.com").Email = null; // the table refuses it
+                Assert.ThrowsAny<System.Exception>(() => repository.Delete("bob@example.com"));
+            }
+            Assert.Equal(new[] { "anna@example.com=three", "bob@example.com=two" }, Entries(db));
         }
 
         [Fact]
